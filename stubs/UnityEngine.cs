@@ -57,7 +57,8 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			activeSelf = value;
-			Engine.StopCoroutinesOfInactive();
+			if (!value)
+				Engine.StopCoroutinesOfInactive();
 		}
 
 		/// <summary>Calls the method of that name, private too, on each script of this object.</summary>
