@@ -65,11 +65,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value)
 		{
 			foreach (MonoBehaviour script in GetComponents<MonoBehaviour>())
-			{
-				MethodInfo method = Engine.Method(script, methodName);
-				if (method != null)
-					Engine.Call(script, method, method.GetParameters().Length == 1 ? new[] { value } : null);
-			}
+				Engine.Message(script, methodName, value);
 		}
 
 		internal void Destroy()
@@ -211,9 +207,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static MethodInfo Method(MonoBehaviour script, string name) =>
-			script.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-
 		internal static void Resume(MonoBehaviour owner, IEnumerator routine)
 		{
 			try
@@ -229,15 +222,15 @@ namespace UnityEngine
 
 		internal static void StopCoroutinesOfInactive() => coroutines.RemoveAll(c => !c.owner.gameObject.activeInHierarchy);
 
-		static void Message(MonoBehaviour script, string name)
+		/// <summary>Calls the script's method of that name, private too, with the value where it takes one.</summary>
+		internal static void Message(MonoBehaviour script, string name, object value = null)
 		{
-			MethodInfo method = Method(script, name);
+			MethodInfo method = script.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (method != null)
-				Call(script, method, null);
+				Call(script, method, method.GetParameters().Length == 1 ? new[] { value } : null);
 		}
 
-		static MonoBehaviour[] Scripts() =>
-			objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToArray();
+		static MonoBehaviour[] Scripts() => Object.FindObjectsOfType<MonoBehaviour>();
 
 		static void Log(MonoBehaviour script, string where, Exception e) =>
 			Console.WriteLine("Exception in " + script.GetType().Name + "." + where + ": " + e.Message);
