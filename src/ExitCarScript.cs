@@ -43,10 +43,10 @@ public class ExitCarScript : MonoBehaviour {
 		FindObjectOfType<EVP.VehicleCameraController>().target = playerCom.transform;
 		FindObjectOfType<EVP.VehicleCameraController>().smoothFollowSettings.followVelocity = false;
 		FindObjectOfType<GameplayScript>().HideGameButtons();
-		carKinematic1.GetComponent<Rigidbody> ().isKinematic = true;
-		carKinematic2.GetComponent<Rigidbody> ().isKinematic = true;
-		carKinematic3.GetComponent<Rigidbody> ().isKinematic = true;
-		carKinematic4.GetComponent<Rigidbody> ().isKinematic = true;
+		carKinematic1.isKinematic = true;
+		carKinematic2.isKinematic = true;
+		carKinematic3.isKinematic = true;
+		carKinematic4.isKinematic = true;
 
 		// Defaults to 1 when nothing is saved; values other than 1 to 4 leave the player where
 		// they are.
@@ -54,20 +54,20 @@ public class ExitCarScript : MonoBehaviour {
 
 		if (playerPosNumber == 1) {
 
-			player.transform.position = playerPos1.transform.position;
+			player.transform.position = playerPos1.position;
 
 		} else if (playerPosNumber == 2) {
 		
-			player.transform.position = playerPos2.transform.position;
+			player.transform.position = playerPos2.position;
 
 
 		} else if (playerPosNumber == 3) {
 
-			player.transform.position = playerPos3.transform.position;
+			player.transform.position = playerPos3.position;
 
 		} else if (playerPosNumber == 4) {
 
-			player.transform.position = playerPos4.transform.position;
+			player.transform.position = playerPos4.position;
 
 		}
 
@@ -75,10 +75,10 @@ public class ExitCarScript : MonoBehaviour {
 
 
 	public void CarKinematicFalse(){
-		carKinematic1.GetComponent<Rigidbody> ().isKinematic = false;
-		carKinematic2.GetComponent<Rigidbody> ().isKinematic = false;
-		carKinematic3.GetComponent<Rigidbody> ().isKinematic = false;
-		carKinematic4.GetComponent<Rigidbody> ().isKinematic = false;
+		carKinematic1.isKinematic = false;
+		carKinematic2.isKinematic = false;
+		carKinematic3.isKinematic = false;
+		carKinematic4.isKinematic = false;
 	}
 
 	public void OkButtonclicked(){
@@ -114,7 +114,7 @@ public class ExitCarScript : MonoBehaviour {
 
 		// "Harry" is unparented first so it stays visible when PlayerAnimator is deactivated
 		// below.
-		PlayerAnimator.transform.Find ("Harry").gameObject.transform.parent = null;
+		PlayerAnimator.transform.Find ("Harry").parent = null;
 
 		FakePoliceMan.SetActive (true);
 		FakePoliceMan.transform.position = PlayerAnimator.transform.position;

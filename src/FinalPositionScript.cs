@@ -99,7 +99,7 @@ public class FinalPositionScript : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider other) {
-		if (other.GetComponent<Collider> ().tag.Equals ("Player")) {
+		if (other.tag.Equals ("Player")) {
 			isInParkingPosition = true;
 			parkingImage.gameObject.SetActive (true);
 		}
@@ -107,7 +107,7 @@ public class FinalPositionScript : MonoBehaviour {
 
 
 	void OnTriggerExit(Collider other) {
-		if (other.GetComponent<Collider> ().tag.Equals ("Player")) {
+		if (other.tag.Equals ("Player")) {
 			isInParkingPosition = false;
 			parkingImage.fillAmount = 0;
 			parkingImage.gameObject.SetActive (false);
