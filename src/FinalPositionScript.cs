@@ -22,11 +22,11 @@ public class FinalPositionScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		GameObject First_PersonForBusSelection = GameObject.Find ("Cars");
+		GameObject cars = GameObject.Find ("Cars");
 
 		// Expects "Cars" to have at least four children and Buses to hold at least four slots.
 		for(int i = 0;i<4;i++){
-			Buses [i] = First_PersonForBusSelection.transform.GetChild (i).gameObject;
+			Buses [i] = cars.transform.GetChild (i).gameObject;
 		}
 
 		PassengerCount = 0;
