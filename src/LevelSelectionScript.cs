@@ -51,11 +51,10 @@ public class LevelSelectionScript : MonoBehaviour {
         int gameMode = PlayerPrefs.GetInt("SelectedMode");
         PlayerPrefs.SetInt("CurrentLevel" + gameMode, level + 1);
         GameObject.Find("Loading").GetComponent<Image>().enabled = true;
-        int selectedMode=PlayerPrefs.GetInt("SelectedMode");
-        int selectedLevel = PlayerPrefs.GetInt("CurrentLevel" + selectedMode);
+        int selectedLevel = PlayerPrefs.GetInt("CurrentLevel" + gameMode);
         PlayerPrefs.SetInt("LevelValue", selectedLevel);
         print("LevelValue = " + PlayerPrefs.GetInt("LevelValue"));
-        print("Currentr Level is " + PlayerPrefs.GetInt("LevelValue"));
+        print("Current Level is " + PlayerPrefs.GetInt("LevelValue"));
         Application.LoadLevel("Level"+PlayerPrefs.GetInt("LevelValue"));
 
         FindObjectOfType<GoogleMobileAdsDemoScript>().ShowInterstitial();
@@ -64,7 +63,7 @@ public class LevelSelectionScript : MonoBehaviour {
     public void SelectButtonClicked()
     {
 
-        GameObject.Find("buttonclick").GetComponent<AudioSource>().Play(); ;
+        GameObject.Find("buttonclick").GetComponent<AudioSource>().Play();
     }
 
 	// Update is called once per frame
@@ -74,7 +73,7 @@ public class LevelSelectionScript : MonoBehaviour {
 
     public void BackButtonClicked()
     {
-        GameObject.Find("buttonclick").GetComponent<AudioSource>().Play(); ;
+        GameObject.Find("buttonclick").GetComponent<AudioSource>().Play();
 
         FindObjectOfType<GoogleMobileAdsDemoScript>().ShowInterstitial();
         MainMenuPanel.SetActive(true);
