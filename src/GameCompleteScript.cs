@@ -17,15 +17,15 @@ public class GameCompleteScript : MonoBehaviour {
 		int mode = PlayerPrefs.GetInt ("SelectedMode");
 		// Progress is stored per mode; passing level 10 sends the player back to the main menu and
 		// resets the level to 1.
-		int currenlevel = PlayerPrefs.GetInt ("CurrentLevel" + mode, 1);
-		currenlevel++;
-		PlayerPrefs.SetInt ("CurrentLevel" + mode, currenlevel);
+		int currentLevel = PlayerPrefs.GetInt ("CurrentLevel" + mode, 1);
+		currentLevel++;
+		PlayerPrefs.SetInt ("CurrentLevel" + mode, currentLevel);
 
 
-		if (currenlevel <= 10) {
-			print ("Xurrent Level "+currenlevel);
-			PlayerPrefs.SetInt ("LevelValue", currenlevel);
-			Application.LoadLevel ("Level" + currenlevel);
+		if (currentLevel <= 10) {
+			print ("Current Level "+currentLevel);
+			PlayerPrefs.SetInt ("LevelValue", currentLevel);
+			Application.LoadLevel ("Level" + currentLevel);
 		} else {
 			PlayerPrefs.SetInt ("LevelValue", 1);
 			Application.LoadLevel ("MainMenu");
